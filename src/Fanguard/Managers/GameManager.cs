@@ -47,10 +47,10 @@ namespace Fanguard.Managers
 
         public static int GetRemainingHoursTillSunDown()
         {
-            var timeLeft = Time.time - _mStartTime;
+            var elapsedTime = Time.time - _mStartTime;
             // Each 10% of the allowed time counts as one hour, e.g. 100 s allowed and 35 s elapsed
             // give 65% remaining, shown as 6 hours.
-            var remainingPercent = 100f - timeLeft * 100f / mAllowedPlayTime;
+            var remainingPercent = 100f - elapsedTime * 100f / mAllowedPlayTime;
 
             return (int)(remainingPercent / 10f);
         }
