@@ -127,10 +127,10 @@ namespace Fanguard.UI
             // 14 is Item15Button.
             for (int i = 0; i < 15; i++)
             {
-                string item = "Item";
-                item += (i + 1).ToString();
-                item += "Button";
-                inventoryButtons[i] = GameObject.Find(item).GetComponent<Button>();
+                string buttonName = "Item";
+                buttonName += (i + 1).ToString();
+                buttonName += "Button";
+                inventoryButtons[i] = GameObject.Find(buttonName).GetComponent<Button>();
             }
 
             // Look through the list of collected items (in the correct order) & enable the gameobject images, if they exist.

@@ -23,13 +23,13 @@ namespace Fanguard.UI
 
             for (int i = 0; i < 15; i++)
             {
-                var str = "Item";
-                str += (i + 1).ToString();
-                str += "Button";
+                var buttonName = "Item";
+                buttonName += (i + 1).ToString();
+                buttonName += "Button";
 
                 // Buttons are found by name, e.g. i = 0 gives "Item1Button"; a missing or renamed
                 // object makes this throw, stopping Start before any listener is added.
-                inventoryButtons[i] = GameObject.Find(str).GetComponent<Button>();
+                inventoryButtons[i] = GameObject.Find(buttonName).GetComponent<Button>();
             }
 
             inventoryButtons[0].onClick.AddListener(Button0Clicked);
