@@ -17,8 +17,7 @@ namespace Fanguard.UI
             // Once red, the colour is never reset, so it stays red for this object's lifetime.
             if(remaining <= 5)
             {
-                var text = GetComponent<Text>();
-                text.color = Color.red;
+                GetComponent<Text>().color = Color.red;
             }
             // Shows whole hours, e.g. "7h"; the value can go negative after time runs out.
             GetComponent<Text>().text = remaining + "h";
